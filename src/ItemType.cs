@@ -1,0 +1,12 @@
+/// <summary>
+/// Item kinds. The values name the item sprites, "Sprite/Item/{value}_{frame}".
+/// </summary>
+public enum ItemType
+{
+    Slow,
+    Shield,
+    Missile,
+    ChangeToCoin,
+    AllKill,
+    MachineGun
+}
