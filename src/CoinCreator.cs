@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Pools world coins, UI coins and coin text objects, built once in Awake and reused; a spawn does
@@ -123,7 +124,15 @@ public class CoinCreator : MonoBehaviour
 
     public void SpawnCoinText()
     {
-        
+        if (coinTextQueue.Count <= 0)
+            return;
+
+        CoinTextObject coin = coinTextQueue.Dequeue();
+        // Back at the money label, showing what the pickup pays.
+        coin.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1);
+        coin.GetComponent<Text>().text = "+" + playerTransform.GetComponent<PlayerController>().getCoin;
+        coin.gameObject.SetActive(true);
+        coinTextList.Add(coin);
     }
 
     public void OnGameOver()

@@ -39,6 +39,7 @@ public class ItemCreator : MonoBehaviour
 
         itemPool = new List<ItemObject>();
         itemList = new List<ItemObject>();
+        missileLauncher.GetComponent<MissileLauncher>().Init();
         
         // Builds exactly four items, i = 0 to 3, one per switch case; the break after the init is
         // what ends the loop.
