@@ -15,14 +15,15 @@ public static class GameScene
     {
         var audio = Build.Audio();
 
-        var camera = Build.Obj("MainCamera", null, 0, 0, -10);
+        var camera = Build.Obj("MainCamera", null, 0, 5, -10);
         camera.tag = "MainCamera";
-        camera.AddComponent<Camera>().orthographicSize = 10;
+        camera.AddComponent<Camera>().orthographicSize = 14;
 
         var canvas = Build.Canvas("UICanvas", out var uiCamera, 1000);
 
-        // ---- the world: the background turns around the planet, which sits at its origin ----
-        var background = Build.Obj("Background", null, 0, -5);
+        // ---- the world: the background turns around the planet, which sits at its origin, the
+        // world's origin, in the lower part of the screen ----
+        var background = Build.Obj("Background", null);
         var earthGo = Build.Obj("Earth", background.transform);
         earthGo.tag = "Earth";
         earthGo.layer = LayerMask.NameToLayer("Earth");
@@ -33,13 +34,13 @@ public static class GameScene
         earthGo.SetActive(false);
         var meteors = Build.Obj("Meteors", background.transform);
 
-        var menuEarth = Build.Obj("MenuEarth", null, 0, -2);
+        var menuEarth = Build.Obj("MenuEarth", null, 0, 3);
         menuEarth.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
         menuEarth.AddComponent<SphereCollider>().radius = EarthRadius;
         menuEarth.AddComponent<MenuEarthObject>();
         var earthModel = Build.Obj("EarthModel", menuEarth.transform);
 
-        var titleWords = Build.Obj("TitleWords", null, 7, -2);
+        var titleWords = Build.Obj("TitleWords", null, 7, 3);
         var wordList = new List<GameObject>();
         foreach (var word in new[] { "METEOR", "PET", "PLANET" })
         {
@@ -51,9 +52,9 @@ public static class GameScene
         }
 
         // ---- the pet ----
-        var player = Build.Obj("Player", null, 0, -5 + EarthRadius + 0.3f);
+        var player = Build.Obj("Player", null, 0, EarthRadius + 0.3f);
         player.tag = "Player";
-        player.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        player.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         var playerSprite = player.AddComponent<SpriteRenderer>();
         player.AddComponent<SphereCollider>().isTrigger = true;
         player.AddComponent<SphereCollider>();
@@ -89,7 +90,7 @@ public static class GameScene
         Build.Set(ghost, "effectSpriteList", ghosts);
 
         var missiles = Build.Obj("Missiles", null);
-        var launcherGo = Build.Obj("MissileLauncher", player.transform);
+        var launcherGo = Build.Obj("MissileLauncher", player.transform, 0, 1.5f);
         var launcher = launcherGo.AddComponent<MissileLauncher>();
 
         // ---- managers: awake at load, switched on when play starts ----

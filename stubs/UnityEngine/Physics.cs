@@ -58,7 +58,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        static List<(Collider, Collider)> contacts = new List<(Collider, Collider)>();
         static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 
         static (Collider, Collider) Pair(Collider a, Collider b) => a.id < b.id ? (a, b) : (b, a);
@@ -76,7 +76,7 @@ namespace UnityEngine
                 if (go.activeInHierarchy)
                     foreach (var c in go.components)
                         if (c is Collider col && col.enabled) live.Add(col);
-            var now = new HashSet<(Collider, Collider)>();
+            var now = new List<(Collider, Collider)>();
             var centres = new Vector3[live.Count];
             var radii = new float[live.Count];
             for (int i = 0; i < live.Count; i++) { centres[i] = live[i].transform.position; radii[i] = live[i].WorldRadius; }
@@ -88,12 +88,14 @@ namespace UnityEngine
                     if (ignored.Contains(pair)) continue;
                     if ((centres[i] - centres[j]).magnitude <= radii[i] + radii[j]) now.Add(pair);
                 }
+            var touching = new HashSet<(Collider, Collider)>(now);
             foreach (var pair in contacts)
-                if (!now.Contains(pair) && Live(pair.Item1) && Live(pair.Item2)) Dispatch(pair, "Exit");
-            var kept = new HashSet<(Collider, Collider)>();
+                if (!touching.Contains(pair) && Live(pair.Item1) && Live(pair.Item2)) Dispatch(pair, "Exit");
+            var was = new HashSet<(Collider, Collider)>(contacts);
+            var kept = new List<(Collider, Collider)>();
             foreach (var pair in now)
             {
-                if (contacts.Contains(pair)) { kept.Add(pair); continue; }
+                if (was.Contains(pair)) { kept.Add(pair); continue; }
                 if (!Live(pair.Item1) || !Live(pair.Item2)) continue;
                 Dispatch(pair, "Enter");
                 kept.Add(pair);

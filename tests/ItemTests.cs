@@ -1,0 +1,74 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ItemTests
+{
+    static void RunUntil(System.Func<bool> done, float seconds = 3)
+    {
+        for (int i = 0; i < seconds * 60 && !done(); i++) Engine.Frame();
+    }
+
+    [Fact]
+    public void SlowShowsItsMessageAndClockAndSlowsTheMeteors()
+    {
+        InPlay.Start();
+        var item = InPlay.DropItem<SlowItem>();
+        RunUntil(() => !item.gameObject.activeSelf);
+        Program.Run(0.1f);
+        Assert.Equal(0.35f, InPlay.Game.meteorSpeed);
+        Assert.Equal("SLOW.", Find<Text>("Message").text);
+        Assert.True(Find<Transform>("Clock").gameObject.activeInHierarchy);
+        Assert.True(Find<Transform>("ClockSprite").gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void ShieldTakesOneHitWithABlast()
+    {
+        InPlay.Start();
+        var item = InPlay.DropItem<ShieldItem>();
+        RunUntil(() => !item.gameObject.activeSelf);
+        Assert.True(InPlay.Pet.IsShieldOn);
+        var meteor = InPlay.DropMeteor(MeteorType.eBlue, 3);
+        RunUntil(() => !meteor.gameObject.activeSelf);
+        Assert.False(InPlay.Pet.IsShieldOn);
+        Assert.False(InPlay.Game.IsGameOver);
+        Assert.True(Find<ShieldBomb>("ShieldBomb").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void MissilesHuntTheMeteorsDown()
+    {
+        InPlay.Start();
+        var meteor = InPlay.DropMeteor(MeteorType.eBlue, 9);
+        var item = InPlay.DropItem<MissileItem>();
+        RunUntil(() => !item.gameObject.activeSelf);
+        var launcher = Object.FindObjectOfType<ItemCreator>().missileLauncher.GetComponent<MissileLauncher>();
+        Assert.Equal(6, launcher.missileList.Count);
+        RunUntil(() => !meteor.gameObject.activeSelf);
+        Assert.False(meteor.gameObject.activeSelf);
+        Assert.True(meteor.CompareTag("Meteor"), "the meteor landed instead");
+    }
+
+    [Fact]
+    public void ChangeToCoinTurnsMeteorsIntoCoinsThatPayWithAUiCoinAndAText()
+    {
+        InPlay.Start();
+        var meteor = InPlay.DropMeteor(MeteorType.eBlue, 6);
+        var item = InPlay.DropItem<ChangeToCoinItem>();
+        RunUntil(() => !item.gameObject.activeSelf);
+        Program.Run(0.1f);
+        var coins = Object.FindObjectOfType<CoinCreator>();
+        Assert.False(meteor.gameObject.activeSelf);
+        Assert.Single(coins.coinList);
+        int before = InPlay.Game.Money;
+        RunUntil(() => InPlay.Game.Money != before);
+        Assert.Equal(before + 1, InPlay.Game.Money);
+        Assert.Single(coins.coinUIList);
+        Assert.Equal("+1", coins.coinTextList.Single().GetComponent<Text>().text);
+        Assert.Equal((before + 1).ToString("N0"), Find<Text>("Money").text);
+    }
+
+    static T Find<T>(string name) => Engine.Objects.Last(o => o.name == name).GetComponent<T>();
+}
