@@ -83,7 +83,8 @@ public class PlayerController : MonoBehaviour
 
     private void OnTriggerEnter(Collider _trig)
     {
-        if (_trig.CompareTag("Meteor"))
+        // A red meteor is deadly only through its blast, which RedMeteorObject handles.
+        if (_trig.CompareTag("Meteor") && _trig.GetComponent<RedMeteorObject>() == null)
         {
             if (gameMgr.IsGameOver)
                 return;
