@@ -275,6 +275,20 @@ public static class GameScene
         Build.Set(menu, "facebookImage", facebookImage);
         Build.Set(menu, "wordList", wordList);
 
+        // ---- the cross-promotion, shown from the second launch on ----
+        var crossCanvas = Build.UI("CrossCanvas", canvas);
+        var cross = Build.Obj("CrossMarketing", null).AddComponent<CrossMarketingManager>();
+        Build.Set(cross, "GetDataURL", Program.CrossPromotionUrl);
+        cross.willShowAfterRetension = 1;
+        cross.crossCanvas = crossCanvas;
+        cross.img = Build.UI("PromoImage", crossCanvas.transform, 0, 0, 800, 1200).AddComponent<RawImage>();
+        Build.Tween(cross.img.gameObject, DOTweenAnimationType.Scale, new Vector3(1, 1, 1), 0.3f);
+        cross.buttonX = Build.Button("PromoX", crossCanvas.transform, 350, 550, cross, "GoMarket").gameObject;
+        cross.buttonX.SetActive(false);
+        cross.buttonCheck = Build.Button("PromoCheck", crossCanvas.transform, 0, -550, cross, "UIOut").gameObject;
+        cross.buttonCheck.SetActive(false);
+        crossCanvas.SetActive(false);
+
         // ---- references between the world objects ----
         gm.uiMgr = ui;
         gm.earthObject = earth;

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,6 +13,11 @@ public static class Program
 {
     static readonly Vector3 LeftHalf = new Vector3(Screen.width * 0.25f, Screen.height * 0.5f, 0);
     static readonly Vector3 RightHalf = new Vector3(Screen.width * 0.75f, Screen.height * 0.5f, 0);
+
+    static CrossPromotionServer promotion;
+
+    /// <summary>Where the game asks for its cross-promotion: CROSS_PROMO_URL, else the stand-in server.</summary>
+    public static string CrossPromotionUrl { get; private set; }
 
     public static void Main()
     {
@@ -34,6 +40,11 @@ public static class Program
     {
         var seed = Environment.GetEnvironmentVariable("GAME_SEED");
         if (seed != null) UnityEngine.Random.InitState(int.Parse(seed));
+        if (CrossPromotionUrl == null)
+        {
+            promotion = new CrossPromotionServer(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "Sprite", "question.png")));
+            CrossPromotionUrl = Environment.GetEnvironmentVariable("CROSS_PROMO_URL") ?? promotion.Address + "get_url";
+        }
         Prefabs.Make();
         Engine.RegisterScene("intro", IntroScene.Make);
         Engine.RegisterScene("game", GameScene.Make);
@@ -98,6 +109,8 @@ public static class Program
             var image = go.GetComponent<Image>();
             if (image != null && image.sprite != null && image.sprite.name.Contains('_') && image.sprite.texture != null)
                 Console.WriteLine($"{go.name}: pet {image.sprite.name.Split('_')[0]}");
+            var raw = go.GetComponent<RawImage>();
+            if (raw != null && raw.texture != null) Console.WriteLine($"{go.name}: image {raw.texture.width}x{raw.texture.height}");
             if (go.tag == "Word") Console.WriteLine($"word {go.name} on {go.transform.parent.name}");
         }
         var buttons = Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<Button>() is Button b && b.enabled).Select(o => o.name);

@@ -11,7 +11,8 @@ public class CrossMarketingManager : MonoBehaviour {
     public GameObject buttonX;
     public GameObject buttonCheck;
 
-    private const string GetDataURL = "http://203.0.113.10/get_url";           //데이터 받아오기 위해 웹서버에 Post request하는 주소
+    [SerializeField]
+    private string GetDataURL = "http://203.0.113.10/get_url";                 //데이터 받아오기 위해 웹서버에 Post request하는 주소
     JSONObject json = new JSONObject();
     
     private const string key = "game_id";
@@ -33,7 +34,6 @@ public class CrossMarketingManager : MonoBehaviour {
     void Awake() {
         if(!DataManager.Instance.crossMarketing) {
             StartCoroutine("post");
-            DataManager.Instance.crossMarketing = true;
         }
     }
 
@@ -47,6 +47,7 @@ public class CrossMarketingManager : MonoBehaviour {
                 decreaseShowAfterRetensionPref();
             }
 		}
+        DataManager.Instance.crossMarketing = true;
     }
     
     //X버튼이 눌러졌을 때 실행

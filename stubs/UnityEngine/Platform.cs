@@ -220,7 +220,15 @@ namespace UnityEngine
             });
         }
 
-        public bool isDone => task.IsCompleted;
+        /// <summary>The host compresses time, so the frame after a request waits for its answer.</summary>
+        public bool isDone
+        {
+            get
+            {
+                if (!task.Wait(client.Timeout + TimeSpan.FromSeconds(1))) error = "timeout";
+                return true;
+            }
+        }
         public string error { get; private set; }
         public string text => body == null ? null : System.Text.Encoding.UTF8.GetString(body);
         public Texture2D texture => body == null ? null : Resources.DecodePng(body);
