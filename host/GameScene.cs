@@ -423,6 +423,7 @@ public static class GameScene
         Build.Set(result, "coinUITransform", (RectTransform)coinIcon.transform);
         Build.Set(result, "freeCoinTransform", Build.UI("FreeCoins", t).transform);
         Build.Set(result, "coin", Prefabs.CoinUI);
+        Build.Set(result, "prGotchaGameObject", Prefabs.Gotcha);
         Build.Set(result, "gotchaTransform", Build.UI("GotchaHolder", t).transform);
         Build.Set(result, "prExitWindow", Prefabs.ExitWindow);
         Build.Set(result, "uniShareObject", Build.Obj("UniShare", t).AddComponent<UniShare>());

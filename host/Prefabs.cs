@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Prefabs
 {
-    public static GameObject Coin, CoinUI, CoinText, Item, Missile, ExitWindow, RatePopup;
+    public static GameObject Coin, CoinUI, CoinText, Item, Missile, ExitWindow, RatePopup, Gotcha;
 
     public static void Make()
     {
@@ -62,6 +62,8 @@ public static class Prefabs
         Build.Text("ExitQuestion", window.transform, 0, 100, "Quit the game?");
         Build.Button("OK", window.transform, -150, -100, exit, "OnOkButtonClicked");
         Build.Button("No", window.transform, 150, -100, exit, "OnNoButtonClicked");
+
+        Gotcha = GotchaPrefab.Make();
 
         RatePopup = Build.UI("RatePopup", root, 0, 0, 800, 600);
         var rate = RatePopup.AddComponent<RatePopup>();

@@ -48,6 +48,7 @@ public static class Program
         Prefabs.Make();
         Engine.RegisterScene("intro", IntroScene.Make);
         Engine.RegisterScene("game", GameScene.Make);
+        Engine.RegisterScene("collection", CollectionScene.Make);
         Engine.LoadScene("intro");
         Engine.Frame();
     }
@@ -81,12 +82,29 @@ public static class Program
                 Engine.SetMouse(false, at);
                 Engine.Frame();
                 break;
+            case "drag": Drag(Seconds(c[1])); break;
             case "background": Engine.ApplicationPause(true); break;
             case "foreground": Engine.ApplicationPause(false); break;
             case "show": Show(); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("? unknown command " + c[0]); break;
         }
+    }
+
+    /// <summary>A finger on the collection: it moves the scroll view's content by dx pixels, then lets go.</summary>
+    static void Drag(float dx)
+    {
+        var scroll = UnityEngine.Object.FindObjectOfType<ScrollRect>();
+        if (scroll == null) { Console.WriteLine("nothing to drag"); return; }
+        var at = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0);
+        Engine.SetMouse(true, at);
+        for (int i = 0; i < 20; i++)
+        {
+            scroll.content.anchoredPosition += new Vector2(dx / 20, 0);
+            Engine.Frame();
+        }
+        Engine.SetMouse(false, at);
+        Engine.Frame();
     }
 
     static void Click(string name)
