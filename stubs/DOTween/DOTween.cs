@@ -169,7 +169,7 @@ namespace DG.Tweening
             {
                 var from = tr.localPosition;
                 var to = rel ? from + end : end;
-                return t => tr.localPosition = from + (to - from) * t + new Vector3(0, jumpPower * Mathf.Abs(Mathf.Sin(t * Mathf.PI * numJumps)), 0);
+                return t => tr.localPosition = from + (to - from) * t + new Vector3(0, jumpPower * Math.Abs(Mathf.Sin(t * Mathf.PI * numJumps)), 0);
             }).SetEase(Ease.Linear);
 
         public static Tweener DOOrthoSize(this Camera cam, float end, float d) =>

@@ -60,7 +60,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null) { }
         public GameObject(string name, params Type[] types)
         {
@@ -203,16 +202,16 @@ namespace UnityEngine
             set => lr = parentT == null ? value.Normalized() : parentT.rotation.Inverse() * value.Normalized();
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
+        internal Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             var local = lp + lr * Vector3.Scale(ls, p);
             return parentT == null ? local : parentT.TransformPoint(local);
         }
-        public Vector3 InverseTransformPoint(Vector3 w)
+        internal Vector3 InverseTransformPoint(Vector3 w)
         {
             var inParent = parentT == null ? w : parentT.InverseTransformPoint(w);
             var d = lr.Inverse() * (inParent - lp);
