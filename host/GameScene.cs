@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class GameScene
 {
-    public const float EarthRadius = 2.5f;
+    public const float EarthRadius = 4f;
 
     public static void Make()
     {

@@ -20,7 +20,7 @@ namespace DG.Tweening
         internal Ease ease = Ease.OutQuad;
         internal int loops = 1, doneLoops;
         internal LoopType loopType;
-        internal bool relative, started, backwards, paused, killed, autoKill = true;
+        internal bool relative, started, backwards, paused, killed, complete, autoKill = true;
         internal Func<bool, Action<float>> setup;
         Action<float> apply;
         public TweenCallback onComplete;
@@ -48,7 +48,7 @@ namespace DG.Tweening
                     doneLoops--;
                     Apply();
                     doneLoops++;
-                    paused = true;
+                    paused = complete = true;
                     if (autoKill) killed = true;
                     onComplete?.Invoke();
                     return;
@@ -81,8 +81,9 @@ namespace DG.Tweening
             }
         }
 
-        internal void Play() { paused = false; backwards = false; }
-        internal void PlayBackwards() { if (started) { paused = false; backwards = true; } }
+        /// <summary>A tween at its end stays there, as in DOTween; one played backwards can play again.</summary>
+        internal void Play() { if (!complete) { paused = false; backwards = false; } }
+        internal void PlayBackwards() { if (started) { paused = complete = false; backwards = true; } }
     }
 
     public class Tweener : Tween { }
