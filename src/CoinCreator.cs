@@ -137,7 +137,7 @@ public class CoinCreator : MonoBehaviour
 
     public void OnGameOver()
     {
-        // Active world coins are only told to start DisappearUpdate here; they stay in coinList.
+        // Active world coins fade out in DisappearUpdate, which hands them back to the pool.
         for (int i = 0; i < coinList.Count; ++i)
         {
             if (coinList[i].gameObject.activeSelf)

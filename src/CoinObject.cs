@@ -87,6 +87,27 @@ public class CoinObject : MonoBehaviour
         }
     }
 
+    private IEnumerator DisappearUpdate()
+    {
+        Color offsetCol = new Color(0, 0, 0, 1);
+
+        while (true)
+        {
+            spriteRenderer.color -= offsetCol * Time.deltaTime * Util.userTimeScale;
+
+            if (spriteRenderer.color.a <= 0.01f)
+            {
+                spriteRenderer.color = new Color(1, 1, 1, 0);
+                break;
+            }
+
+            yield return null;
+        }
+        coinCreator.coinList.Remove(this);
+        coinCreator.coinQueue.Enqueue(this);
+        gameObject.SetActive(false);
+    }
+
     public void OnCollideWithPlayer()
     {
         coinCreator.SpawnCoinText();

@@ -201,7 +201,7 @@ public class ResultUIManager : MonoBehaviour
             return;
         }
         SocialPlatformManager.Instance.ShowLeaderBoard();
-        StartCoroutine("ActivateWithDelay", rankingButton);
+        StartCoroutine("ActivateWithDelay");
         // The orientation is set back to portrait after the platform UI opens.
         Screen.orientation = ScreenOrientation.Portrait;
     }
@@ -532,7 +532,7 @@ public class ResultUIManager : MonoBehaviour
         bestScoreText.GetComponent<Transform>().DOLocalMoveY(-160f, 0.1f).SetRelative().SetEase(Ease.InOutQuad);
         buttonTransform.DOLocalMoveY(-600f, 0.1f).SetRelative().SetEase(Ease.InQuad);
         StartCoroutine(ShareOn());
-        StartCoroutine("ActivateWithDelay", shareButton);
+        StartCoroutine("ActivateWithDelay");
     }
 
     IEnumerator ShareOn()

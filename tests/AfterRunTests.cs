@@ -100,6 +100,7 @@ public class AfterRunTests
         Assert.Contains("[share] screenshot shared", s[11]);
         Assert.DoesNotContain("Home", s[12]);
         Assert.Contains("buttons: Home, Ranking, Achievement, Share", s[14]);
+        Assert.DoesNotContain("[error]", string.Concat(s[8..]));
     }
 
     [Fact]

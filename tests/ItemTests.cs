@@ -52,22 +52,37 @@ public class ItemTests
     }
 
     [Fact]
-    public void ChangeToCoinTurnsMeteorsIntoCoinsThatPayWithAUiCoinAndAText()
+    public void ChangeToCoinTurnsMeteorsIntoCoinsThatPayWithAUiCoinAndATextAndFadeAtGameOver()
     {
         InPlay.Start();
         var meteor = InPlay.DropMeteor(MeteorType.eBlue, 6);
+        InPlay.DropMeteor(MeteorType.eBlue, 30, 90);
         var item = InPlay.DropItem<ChangeToCoinItem>();
         RunUntil(() => !item.gameObject.activeSelf);
         Program.Run(0.1f);
         var coins = Object.FindObjectOfType<CoinCreator>();
         Assert.False(meteor.gameObject.activeSelf);
-        Assert.Single(coins.coinList);
+        Assert.Equal(2, coins.coinList.Count);
         int before = InPlay.Game.Money;
         RunUntil(() => InPlay.Game.Money != before);
         Assert.Equal(before + 1, InPlay.Game.Money);
         Assert.Single(coins.coinUIList);
         Assert.Equal("+1", coins.coinTextList.Single().GetComponent<Text>().text);
         Assert.Equal((before + 1).ToString("N0"), Find<Text>("Money").text);
+
+        var falling = coins.coinList.Single();
+        RunUntil(() => InPlay.Game.meteorSpeed == 1, 6);
+        InPlay.DropMeteor(MeteorType.eBlue, 3);
+        var printed = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(printed);
+        RunUntil(() => InPlay.Game.IsGameOver);
+        Assert.True(falling.gameObject.activeSelf);
+        Program.Run(1.2f);
+        System.Console.SetOut(console);
+        Assert.DoesNotContain("[error]", printed.ToString());
+        Assert.False(falling.gameObject.activeSelf);
+        Assert.Empty(coins.coinList);
     }
 
     static T Find<T>(string name) => Engine.Objects.Last(o => o.name == name).GetComponent<T>();
