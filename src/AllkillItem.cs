@@ -12,10 +12,10 @@ public class AllkillItem : ItemObject
         base.Awake();
         Init(ItemType.AllKill);
         itemCreator = FindObjectOfType<ItemCreator>();
+        toilet = itemCreator.blackholeToilet;
     }
     public override void ActivateEffect()
     {
-        // toilet is never assigned in this class.
         toilet.gameObject.SetActive(true);
     }
 

@@ -142,6 +142,7 @@ public class BlackholeToiletObject : MonoBehaviour
             meteors[i].gameObject.layer = LayerMask.NameToLayer("Meteor");
             meteors[i].Deactivate();
         }
+        meteorList.Clear();
 
         // Reparents the black hole to this object's transform.
         blackhole.SetParent(toiletTransform);

@@ -51,6 +51,7 @@ public class ChangeToCoinLauncher : MonoBehaviour
         WaitForSeconds waitSec = new WaitForSeconds(0.02f);
 
         float time = 0;
+        float startTime = Time.time;
         // oldSpeed is saved but the loop restores meteorSpeed to 1.
         float oldSpeed = gameMgr.meteorSpeed;
         float speed = 0.6f;
@@ -86,9 +87,9 @@ public class ChangeToCoinLauncher : MonoBehaviour
                 removeMeteorList.Clear();
             }
             
-            // Counts nominal 0.02 s steps, so the loop runs about 150 ticks, ending after the
-            // total passes 3.
-            time += 0.02f;
+            // Counts the scaled time since the start, so the loop ends after 3 seconds however
+            // long each wait lasts.
+            time = Time.time - startTime;
             if (time > 3)
             {
                 gameMgr.meteorSpeed = 1;

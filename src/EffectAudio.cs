@@ -8,6 +8,7 @@ public class EffectAudio : MonoBehaviour {
 
     public void Init(AudioClip _clip, bool _destroyAfterAudioEnd) {
         audioSource.clip = _clip;
+        audioSource.Play();
         if(_destroyAfterAudioEnd == true) {
             StartCoroutine("DestroyUpdate");
         }

@@ -162,6 +162,7 @@ public class FlowerObject : MonoBehaviour
         // Stops surface tracking first so the hidden flower is no longer moved while the growth
         // runs.
         StopCoroutine("FlowerUpdate");
+        StopCoroutine("SpawnAnimation");
         earthObject.Radius += 100;
         audioMgr.PlayEffect("FlowerGet");
 

@@ -286,7 +286,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Slow motion lasts about 6 seconds at 0.35 speed, with spawnDelay five times longer. Speed
     /// then ramps back by 0.5 per second, taking about 1.3 seconds from 0.35 to 1. The *5 here and
-    /// the *0.2 at the end must stay paired, or spawnDelay drifts.
+    /// the *0.2 at the end must stay paired, or spawnDelay drifts; OneMoreRestore may undo it first.
     /// </summary>
     public IEnumerator SlowMeteorSpeed()
     {
@@ -324,8 +324,11 @@ public class GameManager : MonoBehaviour
             }
             yield return null;
         }
+        if (slowSpawnDelay)
+        {
+            spawnDelay *= 0.2f;
+        }
         slowSpawnDelay = false;
-        spawnDelay *= 0.2f;
         meteorSpeed = 1;
     }
     /// <summary>
@@ -442,11 +445,12 @@ public class GameManager : MonoBehaviour
 		redMeteorCount = 1;
 		whiteMeteorCount = 1;
 		// This undoes the *5 above. If slow motion is still active, the extra *0.2 also undoes
-		// that slowdown early.
+		// that slowdown early, and clearing the flag keeps SlowMeteorSpeed from undoing it again.
 		spawnDelay *= 0.2f;
 		if(slowSpawnDelay)
 		{
 			spawnDelay *= 0.2f;
+			slowSpawnDelay = false;
 		}
 	
     }

@@ -29,6 +29,8 @@ public class ItemCreator : MonoBehaviour
 
     public Transform earthTransform;
     public GameObject missileLauncher;
+    public GameObject gunController;
+    public GameObject blackholeToilet;
     public Vector3 itemScale;
 
     private AudioManager audioMgr;
@@ -93,6 +95,8 @@ public class ItemCreator : MonoBehaviour
             {
                 earthTransform = FindObjectOfType<EarthObject>().GetComponent<Transform>();
             }
+            // Init again, so the item flies to the planet even when it was found only above.
+            item.Init(gameMgr, audioMgr, this, uiMgr, earthTransform, playerTransform, coinParticle, slowParticle);
             // The 1.2x scale holds only until MoveUpdate's first frame sets the scale equal to the
             // player's.
             item.GetComponent<Transform>().localScale = playerTransform.localScale * 1.2f;

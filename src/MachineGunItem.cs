@@ -11,6 +11,7 @@ public class MachineGunItem : ItemObject
     {
         base.Awake();
         itemCreator = FindObjectOfType<ItemCreator>();
+        gunController = itemCreator.gunController;
         Init(ItemType.MachineGun);
     }
 

@@ -115,8 +115,8 @@ public class MeteorObject : MonoBehaviour
         moveDir = earthTransform.position - meteorTransform.position;
         moveDir.Normalize();
         var rad = Mathf.Atan2(moveDir.y, moveDir.x);
-        // Rotate takes degrees, but rad is passed in radians here, so this spin is small.
-        meteorTransform.Rotate(0, 0, rad, Space.Self);
+        // Rotate takes degrees, so rad is converted.
+        meteorTransform.Rotate(0, 0, rad * Mathf.Rad2Deg, Space.Self);
 
         StartCoroutine("MoveUpdate");
         StartCoroutine("GroundCheckUpdate");
@@ -156,10 +156,10 @@ public class MeteorObject : MonoBehaviour
         {
             moveDir = earthTransform.position - meteorTransform.position;
             moveDir.Normalize();
-            // Direction is recomputed every frame because the planet can move; fixedDeltaTime
+            // Direction is recomputed every frame because the planet can move; deltaTime
             // makes the step independent of frame rate.
-            meteorTransform.position += moveDir * speed * Time.fixedDeltaTime * Util.userTimeScale * gameMgr.meteorSpeed;
-            meteorTransform.Rotate(rotateDir * speed * 10 * Time.fixedDeltaTime * gameMgr.meteorSpeed * Util.userTimeScale);
+            meteorTransform.position += moveDir * speed * Time.deltaTime * Util.userTimeScale * gameMgr.meteorSpeed;
+            meteorTransform.Rotate(rotateDir * speed * 10 * Time.deltaTime * gameMgr.meteorSpeed * Util.userTimeScale);
             yield return null;
         }
     }
@@ -181,7 +181,7 @@ public class MeteorObject : MonoBehaviour
                 if (onCollideGround != null)
                     onCollideGround();
 
-                StartCoroutine(MergeUpdate());
+                StartCoroutine("MergeUpdate");
                 break;
             }
         }

@@ -21,6 +21,6 @@ public class MissileItem : ItemObject
 
     public override void DeactivateEffect()
     {
-        launcher.gameObject.SetActive(true);
+        launcher.gameObject.SetActive(false);
     }
 }

@@ -57,9 +57,8 @@ public class MissileObject : MonoBehaviour
         missileTransform.position = launcher.GetComponent<Transform>().position;
         missileTransform.localScale = playerTransform.localScale * 1.5f;
         moveDir = _moveDir;
-        // This sets the quaternion fields directly from radians rather than building an angle-axis
-        // rotation.
-        missileTransform.rotation = new Quaternion(0, 0, -Mathf.Deg2Rad * 90 + Mathf.Atan2(_moveDir.y, _moveDir.x), 1);
+        // Turns the missile's up axis along _moveDir, as ChaseUpdate does.
+        missileTransform.rotation = Quaternion.AngleAxis(Mathf.Atan2(_moveDir.y, _moveDir.x) * Mathf.Rad2Deg - 90, Vector3.forward);
 
         findTarget = false;
         target = null;
@@ -190,8 +189,9 @@ public class MissileObject : MonoBehaviour
     {
 
         // Deactivate can be reached more than once, from becoming invisible, from hitting Earth,
-        // and after the loop, and each call enqueues again.
-        launcher.missileQueue.Enqueue(this);
+        // and after the loop; the pool check keeps the missile from being enqueued twice.
+        if (!launcher.missileQueue.Contains(this))
+            launcher.missileQueue.Enqueue(this);
         launcher.missileList.Remove(this);
         destroyParticle.GetComponent<Transform>().localPosition = missileTransform.localPosition;
         destroyParticle.GetComponent<Transform>().localScale = missileTransform.localScale;

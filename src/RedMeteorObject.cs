@@ -182,7 +182,7 @@ public class RedMeteorObject : MonoBehaviour
             var bet = meteorTransform.position - earthTransform.position;
             float rad = Mathf.Atan2(bet.y, bet.x);
             meteorTransform.SetParent(backgroundTransform);
-            explosionParticle.GetComponent<Transform>().rotation = new Quaternion(0, 0, rad, 1);
+            explosionParticle.GetComponent<Transform>().rotation = Quaternion.AngleAxis(rad * Mathf.Rad2Deg, Vector3.forward);
 
             StartCoroutine("Explosion");
             StartCoroutine("DestroyStuckUpdate");

@@ -114,7 +114,8 @@ public class StoneLauncher : MonoBehaviour
     {
         // 진행하던 게임 내 object 제거
 
-        for (int i = 0; i < stoneList.Count; ++i)
+        // Backwards, because Deactivate removes each stone from stoneList.
+        for (int i = stoneList.Count - 1; i >= 0; --i)
         {
             stoneList[i].Deactivate();
         }

@@ -75,9 +75,9 @@ public class WhiteMeteorObject : MonoBehaviour
         {
             if (_col.gameObject.CompareTag("Player"))
             {
-                // Leaving the meteor cuts the slide short; slide then stays true, because the
-                // coroutine never reaches its reset.
+                // Leaving the meteor cuts the slide short, so the flag is reset here.
                 StopCoroutine("MoveLerp");
+                slide = false;
             }
         }
     }
@@ -118,8 +118,8 @@ public class WhiteMeteorObject : MonoBehaviour
     IEnumerator MoveLerp(bool _isRight)
     {
         // Spins the background with a decaying speed of 30 degrees per second. The speed shrinks
-        // by offset * 2 * dt each frame, so it only reaches zero if a scaled frame lasts at least
-        // half a second; otherwise it keeps approaching zero.
+        // by offset * 2 * dt each frame and never reaches zero, so the slide ends below 1 degree
+        // per second.
         float offset = 30;
         slide = true;
         while(true)
@@ -134,7 +134,7 @@ public class WhiteMeteorObject : MonoBehaviour
                 backgroundTransform.eulerAngles -= new Vector3(0, 0, 1) * offset * Time.deltaTime * Util.userTimeScale;
             }
 
-            if(offset <= 0)
+            if(offset <= 1)
             {
                 break;
             }

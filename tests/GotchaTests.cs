@@ -17,14 +17,14 @@ public class GotchaTests
         Assert.Contains("Money: 111", s[15]);
         Assert.Contains("[sound] gotcha_egg_open", s[16]);
         Assert.Contains("[social] achievement ACHIEVEMENT_ID_1 100%", s[16]);
-        Assert.Contains("NewPet: pet 10", s[17]);
-        Assert.Contains("PetName: Dumpling", s[17]);
+        Assert.Contains("NewPet: pet 18", s[17]);
+        Assert.Contains("PetName: Pumpkin", s[17]);
         Assert.Contains("PetRarity: normal", s[17]);
         Assert.DoesNotContain("PetName", s[20]);
         Assert.DoesNotContain("Slot", s[20]);
 
         var again = HostRun.Run("wait 2\nclick Collection\nwait 1\nshow\n", prefs: prefs);
-        Assert.Contains("CharacterImage: pet 10", again[4]);
+        Assert.Contains("CharacterImage: pet 18", again[4]);
     }
 
     [Fact]

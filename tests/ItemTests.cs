@@ -46,6 +46,11 @@ public class ItemTests
         RunUntil(() => !item.gameObject.activeSelf);
         var launcher = Object.FindObjectOfType<ItemCreator>().missileLauncher.GetComponent<MissileLauncher>();
         Assert.Equal(6, launcher.missileList.Count);
+        for (int i = 0; i < 6; i++)
+        {
+            var fan = new Vector3(Mathf.Cos(i * 30 * Mathf.Deg2Rad), Mathf.Sin(i * 30 * Mathf.Deg2Rad), 0);
+            Assert.True((launcher.missileList[i].transform.up - fan).magnitude < 0.05f, $"missile {i} is not launched along its direction");
+        }
         RunUntil(() => !meteor.gameObject.activeSelf);
         Assert.False(meteor.gameObject.activeSelf);
         Assert.True(meteor.CompareTag("Meteor"), "the meteor landed instead");

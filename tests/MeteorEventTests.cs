@@ -38,10 +38,15 @@ public class MeteorEventTests
         float before = background.eulerAngles.z;
         Engine.SetMouse(true, new Vector3(900, 960, 0));
         Program.Run(1);
+        Assert.InRange(Turned(background, before), 95, 120);
+        // Walking straight back over it slides the pet again, beyond the 45 degrees of its own walk.
+        float back = background.eulerAngles.z;
+        Engine.SetMouse(true, new Vector3(100, 960, 0));
+        Program.Run(0.5f);
         Engine.SetMouse(false, Vector3.zero);
         Program.Run(1);
         Assert.False(InPlay.Game.IsGameOver);
-        Assert.InRange(Turned(background, before), 95, 120);
+        Assert.InRange((back - background.eulerAngles.z + 360) % 360, 48, 70);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class PlayTests
@@ -25,8 +26,29 @@ public class PlayTests
         Assert.Contains("flower: 90° left", s[8]);
         Assert.Contains("Message: BEST!", s[10]);
         Assert.Contains("[sound] RedMeteorWarning", s[9]);
-        var later = HostRun.Run(HostRun.Play + "wait 11\nshow\n");
+        var later = HostRun.Run(HostRun.Play + "wait 12.5\nshow\n");
         Assert.InRange(Radius(later[6]), 101, 199);
+    }
+
+    [Fact]
+    public void AMeteorFallsItsSpeedEachSecondAndALandedBlueOneSinksAtHalfThatAfterAPause()
+    {
+        InPlay.Start();
+        var meteor = InPlay.DropMeteor(MeteorType.eBlue, 6);
+        var centre = InPlay.Pet.earthCollider.transform;
+        float Height() => (meteor.transform.position - centre.position).magnitude;
+        float start = Height();
+        Program.Run(1);
+        Assert.InRange(start - Height(), 2.9f, 3.1f);
+        for (int i = 0; i < 120 && !meteor.CompareTag("Earth"); i++) Engine.Frame();
+        var ui = Object.FindObjectOfType<UIManager>();
+        ui.OnPauseButton();
+        Engine.Frame();
+        ui.OnPauseButton();
+        Program.Run(0.3f);
+        start = Height();
+        Program.Run(0.5f);
+        Assert.InRange(start - Height(), 0.7f, 0.8f);
     }
 
     [Fact]
