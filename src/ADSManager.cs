@@ -27,7 +27,7 @@ public class ADSManager : MonoBehaviour {
     public int admobFrequency = 3;
 	private string uniqueUserId = "smallbang";
 
-	private bool created = false;
+	private static bool created = false;
 
 	private int currentAdmobShowCount = 1;
 
@@ -47,6 +47,7 @@ public class ADSManager : MonoBehaviour {
 
 		}else{
 			Destroy (this.gameObject);
+			return;
 		}
 		Instance = GetComponent<ADSManager>();
 	}

@@ -75,6 +75,7 @@ public class CrossMarketingManager : MonoBehaviour {
         else {
             Debug.Log("WWW Error: " + www.error);
         }
+        www.Dispose();
     }
     //img를 받아오는 코루틴
     IEnumerator GetTexture(string link) {

@@ -158,6 +158,11 @@ public class GotchaManager : MonoBehaviour
 
             this.onGotchaClose();
             Destroy(this.gameObject);
+            // After a round the hatched pet lives under the UI canvas and goes separately.
+            if (this.targetEgg != null)
+            {
+                Destroy(this.targetEgg.dinoImage.gameObject);
+            }
         }
     }
 
@@ -202,6 +207,10 @@ public class GotchaManager : MonoBehaviour
 
         this.onGotchaClose();
         Destroy(this.gameObject);
+        if (this.targetEgg != null)
+        {
+            Destroy(this.targetEgg.dinoImage.gameObject);
+        }
     }
 
     /// <summary>

@@ -14,7 +14,8 @@ public class LadderObject : MonoBehaviour
 
     void OnEnable()
     {
-        // Nodes are appended without clearing, so repeated enables add duplicate entries.
+        // Cleared first, so repeated enables do not add duplicate entries.
+        nodes.Clear();
         GameObject[] go = GameObject.FindGameObjectsWithTag("LadderNode");
         for (int i = 0; i < go.Length; i++)
         {

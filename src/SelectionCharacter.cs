@@ -84,7 +84,7 @@ public class SelectionCharacter : MonoBehaviour {
     private IEnumerator QuestionScaleSmallUpdate() {
         Vector3 vec = new Vector3(0.2f, 0.2f, 0.2f);
         while (true) {
-            GetComponent<Transform>().localScale = Vector3.Lerp(GetComponent<Transform>().localScale, new Vector3(0.25f, 0.25f, 0.25f), 1f);
+            GetComponent<Transform>().localScale = Vector3.Lerp(GetComponent<Transform>().localScale, new Vector3(0.15f, 0.15f, 0.15f), 1f);
             if (GetComponent<Transform>().localScale.magnitude <= vec.magnitude) {
                 break;
             }

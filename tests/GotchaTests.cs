@@ -28,6 +28,17 @@ public class GotchaTests
     }
 
     [Fact]
+    public void EscapeOrCloseAfterARoundTakesTheHatchedPetAway()
+    {
+        foreach (var leave in new[] { "key Escape", "click Close" })
+        {
+            var s = HostRun.Run(ToDraw + "click Slot2\nwait 30\n" + leave + "\nwait 0.5\nshow\n", seed: 4);
+            Assert.Contains("[sound] gotcha_egg_open", s[13]);
+            Assert.DoesNotContain("NewPet", s[16]);
+        }
+    }
+
+    [Fact]
     public void CloseAndEscapeLeaveTheDrawUnpaid()
     {
         var closed = HostRun.Run(ToDraw + "click Close\nwait 0.5\nshow\n", seed: 4);
