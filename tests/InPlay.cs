@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -15,6 +16,10 @@ public static class InPlay
     public static void Start(int seed = 1)
     {
         PlayerPrefs.Open(HostRun.NewPrefs());
+        // As on a fresh launch, the saved game is read anew and the clock starts at 0, whatever
+        // an earlier test left.
+        typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(Time).GetProperty("time").SetValue(null, 0f);
         Random.InitState(seed);
         Engine.SetMouse(false, Vector3.zero);
         Program.Start();
