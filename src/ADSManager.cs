@@ -17,13 +17,6 @@ public class ADSManager : MonoBehaviour {
     public Action onReward;
     public static ADSManager Instance;
 
-
-    private static ADSManager SQLiteInstance {
-        get {
-            return Instance;
-        }
-    }
-
     public int admobFrequency = 3;
 	private string uniqueUserId = "smallbang";
 
@@ -132,7 +125,6 @@ public class ADSManager : MonoBehaviour {
     }
 
     void VideoAvailabilityChangedEvent(bool available) {
-        bool isVideoAvailable = available;
     }
 
     void VideoStartEvent() {
