@@ -78,7 +78,7 @@ public class CoinCreator : MonoBehaviour
 
         for (int i = 0; i < 20; ++i)
         {
-            CoinTextObject coin = GameObject.Instantiate<CoinTextObject>(prCoinText);
+            CoinTextObject coin = GameObject.Instantiate(prCoinText);
             coin.GetComponent<RectTransform>().SetParent(moneyTextTransform);
             // Z of -1 keeps the text in front of the money label's plane.
             coin.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1);

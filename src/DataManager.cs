@@ -118,7 +118,7 @@ public class DataManager
         {
             // Money is clamped to the range 0 to 10,000,000. For example, setting 10,000,050
             // stores 10,000,000 and setting -5 stores 0.
-            money = Mathf.Clamp((int)value, 0, 10000000);
+            money = Mathf.Clamp(value, 0, 10000000);
             ObscuredPrefs.SetInt("Money", money); //set 을 함수 BestRadius 에서 한 것과 같이 만들었다 
             ObscuredPrefs.Save();
         }
@@ -132,8 +132,8 @@ public class DataManager
         set
         {
             curCharacterID = value;
-            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("CharacterID", value);
-            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+            ObscuredPrefs.SetInt("CharacterID", value);
+            ObscuredPrefs.Save();
         }
     }
     public ObscuredInt AdsCount
@@ -191,11 +191,11 @@ public class DataManager
             isBGMOn = value;
             if (value)
             {
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("BGMOn", 1);
+                ObscuredPrefs.SetInt("BGMOn", 1);
             }
             else
             {
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("BGMOn", 0);
+                ObscuredPrefs.SetInt("BGMOn", 0);
             }
         }
     }
@@ -210,11 +210,11 @@ public class DataManager
             isEffectOn = value;
             if (value)
             {
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("EffectOn", 1);
+                ObscuredPrefs.SetInt("EffectOn", 1);
             }
             else
             {
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("EffectOn", 0);
+                ObscuredPrefs.SetInt("EffectOn", 0);
             }
         }
     }

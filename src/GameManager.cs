@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour
         earthCollider = earthObject.GetComponent<SphereCollider>();
         posList = new List<Vector3>();
         bestRadiusScore = DataManager.Instance.BestRadius;
-        money = (int)DataManager.Instance.Money;
+        money = DataManager.Instance.Money;
         onGameOver += OnGameOver;
         uiMgr.onEndGame += OnEndGame;
         uiMgr.onPause += OnPause;

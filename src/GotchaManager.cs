@@ -174,7 +174,7 @@ public class GotchaManager : MonoBehaviour
     {
         this.audioMgr.PlayEffect("gotcha_button");
         DataManager.Instance.Money -= 1000;
-        this.gameMgr.onMoneyChange((int)DataManager.Instance.Money);
+        this.gameMgr.onMoneyChange(DataManager.Instance.Money);
         this.nodes = Util.GetLadderRoute(ladderIdx, _idx);
         // The destination is used twice. Both the egg reference and targetEggIdx must match,
         // because the later fade-out skips by index while the hatch uses the reference.
@@ -453,7 +453,7 @@ public class GotchaManager : MonoBehaviour
 
             yield return new WaitForSeconds(1f);
 
-            GameObject obj = (GameObject)Instantiate(this.kissHeart);
+            GameObject obj = Instantiate(this.kissHeart);
             obj.GetComponent<RectTransform>().SetParent(this.GetComponent<Transform>());
             // Reduces to the hatched pet's world position; the player term cancels out.
             obj.GetComponent<RectTransform>().position = this.playerImage.GetComponent<RectTransform>().position + (this.targetEgg.dinoImage.GetComponent<RectTransform>().position - this.playerImage.GetComponent<RectTransform>().position);
@@ -512,7 +512,7 @@ public class GotchaManager : MonoBehaviour
 
                 if (Util.GetCharacterInfo(this.targetEgg.id).Type != "NONE")
                 {
-                    this.charAbilityText.text = Util.GetCharacterInfo(this.targetEgg.id).Type.ToString();
+                    this.charAbilityText.text = Util.GetCharacterInfo(this.targetEgg.id).Type;
                 }
                 else
                 {

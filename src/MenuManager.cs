@@ -62,7 +62,7 @@ public class MenuManager : MonoBehaviour {
 		// Set Money Text
 		moneyText.text = DataManager.Instance.Money.ToString ("N0");
 		// Set Money Postition
-		float money = (int)DataManager.Instance.Money;
+		float money = DataManager.Instance.Money;
 		int count = 0;
 		while (true) {
 			money *= 0.1f;
@@ -79,7 +79,7 @@ public class MenuManager : MonoBehaviour {
 		// 2. InGameCount is incremented first, so the check sees the current visit.
 		if (DataManager.Instance.PlayCount < 2) {
 			if (DataManager.Instance.InGameCount == 5) {
-				GameObject ratePopupObject = Instantiate (ratePopup, menuUITransform) as GameObject;
+				GameObject ratePopupObject = Instantiate (ratePopup, menuUITransform);
 				ratePopupObject.GetComponent<RectTransform> ().anchoredPosition3D = new Vector3 (0.0f, 0.0f, 0.0f);
 			}
 		}
@@ -140,7 +140,7 @@ public class MenuManager : MonoBehaviour {
 			// isExitWindowOn blocks a second exit window. The window's destroy event clears it,
 			// through OnWindowDestroy.
 			if (!isExitWindowOn) {
-				GameObject exitWindowObject = Instantiate (prExitWindow, menuUITransform) as GameObject;
+				GameObject exitWindowObject = Instantiate (prExitWindow, menuUITransform);
 				exitWindowObject.GetComponent<RectTransform> ().anchoredPosition3D = new Vector3 (0.0f, 0.0f, 0.0f);
 				exitWindowObject.GetComponent<RectTransform> ().localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 				exitWindowObject.GetComponent<ExitWindow> ().onWindowDestroy += OnWindowDestroy;

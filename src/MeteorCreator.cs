@@ -62,7 +62,7 @@ public class MeteorCreator : MonoBehaviour
     {
         // The meteor type's integer value indexes the loaded resources, so their load order has to
         // match the enum order.
-        GameObject prMeteor = GameObject.Instantiate(meteorResources[((int)_type)]);
+        GameObject prMeteor = GameObject.Instantiate(meteorResources[(int)_type]);
         MeteorObject meteor = prMeteor.AddComponent<MeteorObject>();
         // Hit collider starts disabled and is 0.8 of the default radius; the second collider is a
         // trigger for auto-aim.

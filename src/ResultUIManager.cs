@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
 
 public class ResultUIManager : MonoBehaviour
@@ -110,8 +109,8 @@ public class ResultUIManager : MonoBehaviour
 
         bestScoreText.text =  gameMgr.BestRadiusScore.ToString("N0") + "KM²";
         // The best score and money are written into the anti-cheat typed fields of DataManager.
-        DataManager.Instance.BestRadius = (ObscuredFloat)gameMgr.BestRadiusScore;
-        DataManager.Instance.Money = (ObscuredInt)gameMgr.Money;
+        DataManager.Instance.BestRadius = gameMgr.BestRadiusScore;
+        DataManager.Instance.Money = gameMgr.Money;
 
         adsMgr.onReward = OnReward;
 
@@ -142,7 +141,7 @@ public class ResultUIManager : MonoBehaviour
         {
             if (!isExitWindowOn && !isGotchaOn)
             {
-                GameObject exitWindow = Instantiate(prExitWindow, resultTransform) as GameObject;
+                GameObject exitWindow = Instantiate(prExitWindow, resultTransform);
                 exitWindow.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f);
                 exitWindow.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
                 exitWindow.GetComponent<ExitWindow>().onWindowDestroy += OnExitWindowDestroy;
@@ -335,7 +334,7 @@ public class ResultUIManager : MonoBehaviour
                     // per coin.
                     if (!active)
                     {
-                        gameMgr.onMoneyChange((int)DataManager.Instance.Money);
+                        gameMgr.onMoneyChange(DataManager.Instance.Money);
                         active = true;
                     }                                   
                     freeCoins[i].SetActive(false);

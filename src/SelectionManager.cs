@@ -62,7 +62,7 @@ public class SelectionManager : MonoBehaviour
 
         for (int i=1; i<=31; i++)
         {
-            var obj = Instantiate(prSelectionCharacter, charactersTransform) as GameObject;
+            var obj = Instantiate(prSelectionCharacter, charactersTransform);
 
             charList.Add(obj.GetComponent<SelectionCharacter>());
 
@@ -84,7 +84,7 @@ public class SelectionManager : MonoBehaviour
             restoreButton.gameObject.SetActive(true);
         }
 
-        if ((int)DataManager.Instance.CurCharacterID - 1 == 0)
+        if (DataManager.Instance.CurCharacterID - 1 == 0)
         {
             curSelect = 1;
         }
@@ -93,7 +93,7 @@ public class SelectionManager : MonoBehaviour
             curSelect = 0;
         }
 
-        nearSelect = (int)DataManager.Instance.CurCharacterID - 1;
+        nearSelect = DataManager.Instance.CurCharacterID - 1;
 
         isStart = false;
     }
@@ -268,7 +268,7 @@ public class SelectionManager : MonoBehaviour
 
                     if( Util.GetCharacterInfo(curSelect + 1).Type != "NONE" )
                     {
-                        abilityText.text = Util.GetCharacterInfo(curSelect + 1).Type.ToString();
+                        abilityText.text = Util.GetCharacterInfo(curSelect + 1).Type;
                     }
                     else
                     {
@@ -303,7 +303,7 @@ public class SelectionManager : MonoBehaviour
 
                     if (Util.GetCharacterInfo(curSelect + 1).Type != "NONE")
                     {
-                        abilityText.text = Util.GetCharacterInfo(curSelect + 1).Type.ToString();
+                        abilityText.text = Util.GetCharacterInfo(curSelect + 1).Type;
                     }
                     else
                     {

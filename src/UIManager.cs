@@ -116,7 +116,7 @@ public class UIManager : MonoBehaviour
 
         radiusText.text = earthObject.Radius.ToString("N0") + "KM²";
 
-        gameMgr.Money = (int)DataManager.Instance.Money;
+        gameMgr.Money = DataManager.Instance.Money;
 
         actMessage.gameObject.SetActive(true);
 
@@ -126,7 +126,7 @@ public class UIManager : MonoBehaviour
         StartCoroutine("WeakPointGuideUpdate");
         // The how-to overlay shows only while PlayCount is below 2 and InGameCount is at most 2,
         // e.g. counts 1 and 2 show it, 2 and 0 do not.
-        if((int)DataManager.Instance.PlayCount < 2 && (int)DataManager.Instance.InGameCount <= 2)
+        if(DataManager.Instance.PlayCount < 2 && DataManager.Instance.InGameCount <= 2)
         {
             howToImage.gameObject.SetActive(true);
         }
@@ -590,7 +590,7 @@ public class UIManager : MonoBehaviour
         gameMgr.IsGameOver = false;
         // The fore panel's tween is expected to call OnCompleteForeAnimation when done, which
         // restores time.
-        foreParent.GetComponent<DG.Tweening.DOTweenAnimation>().DOPlay();
+        foreParent.GetComponent<DOTweenAnimation>().DOPlay();
     }
 
     public void OnEndGameButton()
