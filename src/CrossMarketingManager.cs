@@ -105,7 +105,6 @@ public class CrossMarketingManager : MonoBehaviour {
         if (!ObscuredPrefs.HasKey(WILL_SHOW_AFTER_RETENSION_KEY)) {
             ObscuredPrefs.SetInt(WILL_SHOW_AFTER_RETENSION_KEY, willShowAfterRetension);
         }
-        int a = ObscuredPrefs.GetInt(WILL_SHOW_AFTER_RETENSION_KEY) - 1;
-        ObscuredPrefs.SetInt(WILL_SHOW_AFTER_RETENSION_KEY, a);
+        ObscuredPrefs.SetInt(WILL_SHOW_AFTER_RETENSION_KEY, ObscuredPrefs.GetInt(WILL_SHOW_AFTER_RETENSION_KEY) - 1);
     }
 }

@@ -84,8 +84,7 @@ public class MeteorCreator : MonoBehaviour
         if (meteorPool.Count > 0)
         {
             MeteorObject meteorObject = meteorPool.Dequeue();
-            MeteorObject meteor = meteorObject.GetComponent<MeteorObject>();
-            if (meteor.meteorType == MeteorType.eWhite)
+            if (meteorObject.meteorType == MeteorType.eWhite)
             {
                 if (gameMgr.whiteMeteorCount >= gameMgr.maxWhiteMeteor)
                 {
@@ -97,7 +96,7 @@ public class MeteorCreator : MonoBehaviour
                 else
                     gameMgr.whiteMeteorCount++;
             }
-            else if (meteor.meteorType == MeteorType.eRed)
+            else if (meteorObject.meteorType == MeteorType.eRed)
             {
                 if (gameMgr.redMeteorCount >= gameMgr.maxRedMeteor)
                 {
@@ -108,9 +107,9 @@ public class MeteorCreator : MonoBehaviour
                     gameMgr.redMeteorCount++;
             }
 
-            meteor.Activate(_speed, _spawnPos, _size);
+            meteorObject.Activate(_speed, _spawnPos, _size);
             meteorList.Add(meteorObject);
-            meteor.GetComponent<Transform>().SetParent(meteorTransform);
+            meteorObject.GetComponent<Transform>().SetParent(meteorTransform);
 
         }
         // Also returns true when the pool is empty, although nothing was spawned then.

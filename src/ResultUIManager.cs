@@ -554,8 +554,7 @@ public class ResultUIManager : MonoBehaviour
             isPurchase = false;
             inAppPurchase.SetActive(false);
             cashButton.enabled = true;
-            float width = 200f;
-            cashButtonBackground.GetComponent<RectTransform>().sizeDelta = new Vector2(width, 140f);
+            cashButtonBackground.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 140f);
             cashButtonImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
         }
 
