@@ -107,20 +107,20 @@ public class GotchaManager : MonoBehaviour
 
         // At most one egg per round gets Init(0): half the time none do, otherwise each egg in
         // order has a 50% chance until the first 0 is rolled, after which the rest get 1.
-        int dayCnt = 0;
+        int rareEggCnt = 0;
 
         int rand = UnityEngine.Random.Range(0, 2);
         if (rand == 0)
         {
             for (int i = 0; i < this.eggList.Count; i++)
             {
-                if (dayCnt < 1)
+                if (rareEggCnt < 1)
                 {
                     rand = UnityEngine.Random.Range(0, 2);
 
                     if (rand == 0)
                     {
-                        dayCnt++;
+                        rareEggCnt++;
                     }
 
                     this.eggList[i].GetComponent<EggObject>().Init(rand);

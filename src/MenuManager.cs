@@ -216,9 +216,9 @@ public class MenuManager : MonoBehaviour {
 		textBoxTransform.GetComponent<DOTweenAnimation> ().DOPlay ();
 		selectionButton.GetComponent<DOTweenAnimation> ().DOPlayBackwards ();
 		foreach (GameObject word in wordList) {
-			DOTweenAnimation[] u = word.GetComponents<DOTweenAnimation> ();
-			foreach (DOTweenAnimation u_item in u) {
-				u_item.DOPlay ();
+			DOTweenAnimation[] tweens = word.GetComponents<DOTweenAnimation> ();
+			foreach (DOTweenAnimation tween in tweens) {
+				tween.DOPlay ();
 			}
 		}
 		// Disabling the button stops repeated clicks from restarting the transition.

@@ -82,8 +82,8 @@ public class MissileLauncher : MonoBehaviour
         // The angle grows by 30 degrees per missile, so six missiles cover 0 to 150 degrees. For
         // example, at 90 degrees the direction is (0, 1, 0).
         float angle = 0f;
-        Vector3 V1;
-        V1 = new Vector3();
+        Vector3 moveDir;
+        moveDir = new Vector3();
 
         int i = 0;
         while (true)
@@ -102,8 +102,8 @@ public class MissileLauncher : MonoBehaviour
             missile.gameObject.SetActive(true); //활성화 시키기                                                  
 
             //각도에 따라 위치가 분산
-            V1 = new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad), 0);
-            missile.GetComponent<MissileObject>().Init(V1);
+            moveDir = new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad), 0);
+            missile.GetComponent<MissileObject>().Init(moveDir);
             missileList.Add(missile); //missileList에 missile 하나씩 추가하기
 
             ++i;

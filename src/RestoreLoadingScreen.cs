@@ -16,14 +16,14 @@ public class RestoreLoadingScreen : MonoBehaviour {
         //캐릭터의 이동 모습을 sprite화 시켜 리스트에 넣어 줌 
         spriteList = new List<Sprite>();
 
-        var _sb = new System.Text.StringBuilder();
+        var sb = new System.Text.StringBuilder();
         for (int i = 0; i < 2; i++) {
-            _sb = new System.Text.StringBuilder();
-            _sb.Append("Sprite/Character/");
-            _sb.Append(DataManager.Instance.CurCharacterID.ToString());
-            _sb.Append("_");
-            _sb.Append(i.ToString());
-            spriteList.Add(Resources.Load<Sprite>(_sb.ToString()));
+            sb = new System.Text.StringBuilder();
+            sb.Append("Sprite/Character/");
+            sb.Append(DataManager.Instance.CurCharacterID.ToString());
+            sb.Append("_");
+            sb.Append(i.ToString());
+            spriteList.Add(Resources.Load<Sprite>(sb.ToString()));
         }
 
         //캐릭터 스프라이트 변경과 코루틴 구현을 위한 변수 초기화

@@ -67,11 +67,11 @@ public class ResultUIManager : MonoBehaviour
 
         for (int i = 0; i < 100; i++)
         {
-            GameObject Pb = Instantiate(coin);
-            Pb.GetComponent<Transform>().SetParent(freeCoinTransform);
-            Pb.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f);
-            freeCoins.Add(Pb);
-            Pb.SetActive(false);
+            GameObject freeCoin = Instantiate(coin);
+            freeCoin.GetComponent<Transform>().SetParent(freeCoinTransform);
+            freeCoin.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f);
+            freeCoins.Add(freeCoin);
+            freeCoin.SetActive(false);
         }
 
         audioMgr.AddEffect("FreeCoin", "getcoin");
